@@ -95,7 +95,7 @@ public partial class PlayerController : MonoBehaviour {
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.Euler (0, offset.x * 60, offset.x * -70), Time.deltaTime * 4);
 		// Pitch is overwritten each frame from the vertical offset, so only yaw and roll are
 		// smoothed by the slerp above.
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x,offset.y * -60,transform.eulerAngles.z);
+		transform.eulerAngles = new Vector3(offset.y * -60,transform.eulerAngles.y,transform.eulerAngles.z);
 		switch (rolling) {
 		case Rolling.None:
 			model.localEulerAngles = new Vector3 (270, 0, 0);
