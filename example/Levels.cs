@@ -1,4 +1,4 @@
-// The host's part: each level built from code as its scene would hold it (shared/SCENES.md).
+// The host's part: each level built from code as its scene would hold it.
 using System;
 using UnityEngine;
 

@@ -25,7 +25,7 @@ namespace UnityEngine
 				if (pair.Key is Transform || !(pair.Key is Component)) continue;
 				foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
-					if ((field.Attributes & (FieldAttributes.NotSerialized | FieldAttributes.InitOnly)) == 0) field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), clones));
+					if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false)) field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), clones));
 				}
 			}
 			clone.name = original.name + "(Clone)";
@@ -59,19 +59,12 @@ namespace UnityEngine
 			return copy;
 		}
 
+		/// <summary>Destroys a game object and its children.</summary>
 		public static void Destroy(Object obj)
 		{
-			if (obj is GameObject gameObject)
-			{
-				gameObject.transform.Attach(null, gameObject.transform.localPosition, gameObject.transform.localRotation);
-				Engine.Remove(gameObject);
-			}
-			else if (obj is Component component)
-			{
-				component.gameObject.components.Remove(component);
-				Engine.behaviours.Remove(component as MonoBehaviour);
-				component.destroyed = true;
-			}
+			var gameObject = (GameObject)obj;
+			gameObject.transform.Attach(null, gameObject.transform.localPosition, gameObject.transform.localRotation);
+			Engine.Remove(gameObject);
 		}
 	}
 
