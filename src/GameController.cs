@@ -75,9 +75,8 @@ public class GameController : MonoBehaviour
 	public virtual IEnumerator ShowHighScores()
 	{
 		gameOver = true;
-		// A zero score skips both the upload and the end menu.
-		if (score <= 0) yield break;
-		gameObject.SendMessage("SendScores", score);
+		// A zero score skips the upload; the end menu follows either way.
+		if (score > 0) gameObject.SendMessage("SendScores", score);
 		yield return new WaitForSeconds(2);
 		endMenu.SetActive(true);
 	}

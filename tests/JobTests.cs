@@ -196,7 +196,7 @@ public class JobTests
 		Assert.True(Get<GameController>("GameController").gameOver);
 		Wait(2.5f);
 		Assert.Equal("00000", Score);
-		Assert.Null(Find("EndMenu"));
+		Assert.NotNull(Find("EndMenu"));
 		Assert.False(File.Exists("scores.tsv"));
 	}
 
