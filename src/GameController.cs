@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour
 			multiplier = Mathf.Clamp(multiplier * 0.96f, 0.3f, 1);
 			// For example, spawnRate 10 with multiplier 0.5 gives a wait of 4.5 to 5.5 seconds.
 			yield return new WaitForSeconds(spawnRate * UnityEngine.Random.Range(0.9f, 1.1f) * multiplier);
-			GameObject gameObject = CacheManager.Instantiate(enemies[UnityEngine.Random.Range(0, enemies.Length)], Vector3.zero, Quaternion.identity);
+			CacheManager.Instantiate(enemies[UnityEngine.Random.Range(0, enemies.Length)], Vector3.zero, Quaternion.identity);
 		}
 	}
 

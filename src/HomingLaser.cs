@@ -34,7 +34,6 @@ public class HomingLaser : MonoBehaviour
 		Vector3 vel = transform.forward * speed;
 		for (; ; )
 		{
-			Vector3 dir = default(Vector3);
 			yield return null;
 			// If the target was pooled in the meantime, the laser ends without a hit.
 			if (!target.activeInHierarchy)
@@ -42,7 +41,7 @@ public class HomingLaser : MonoBehaviour
 				StartCoroutine(Explode(null));
 				yield break;
 			}
-			dir = target.transform.position - transform.position;
+			Vector3 dir = target.transform.position - transform.position;
 			vel *= 0.9f;
 			vel += dir.normalized * accel * Time.deltaTime;
 			transform.position = transform.position + vel * Time.deltaTime;

@@ -30,11 +30,10 @@ public class LookButton : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator LingerPress()
 	{
-		GameObject[] pipList = pips;
-		for (int i = 0; i < pipList.Length; i++)
+		for (int i = 0; i < pips.Length; i++)
 		{
 			yield return new WaitForSeconds(0.1f);
-			pipList[i].SetActive(true);
+			pips[i].SetActive(true);
 		}
 		target.SendMessage(pressMessage);
 	}

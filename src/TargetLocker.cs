@@ -45,27 +45,20 @@ public partial class TargetLocker : MonoBehaviour {
 		switch (playerController.controlMethod) {
 		case ControlMethod.Mouse:
 			var ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			int i = 0;
-			GameObject[] targets_ = targets;
-			int t_ = targets_.Length;
-			for (; i<t_; i++) {
-				Vector3 screenPos = Camera.main.WorldToScreenPoint (targets_[i].transform.position);
-				Vector3 diff = targets_[i].transform.position - ray.origin;
+			for (int i = 0; i < targets.Length; i++) {
+				Vector3 diff = targets [i].transform.position - ray.origin;
 				// Mouse aim measures the angle from the camera ray through the cursor; keyboard
 				// aim uses the craft's forward axis.
 				if (!(Vector3.Angle (diff, ray.direction) >= lockAngle)) {
-					StartCoroutine (LockOn (targets_[i]));
+					StartCoroutine (LockOn (targets [i]));
 				}
 			}
 			break;
 		case ControlMethod.Keyboard:
-			int k = 0;
-			GameObject[] targets__ = targets;
-			int t__ = targets__.Length;
-			for (; k<t__; k++) {
-				Vector3 diff_ = targets__[k].transform.position - transform.position;
-				if (!(Vector3.Angle (diff_, transform.forward) >= lockAngle)) {
-					StartCoroutine (LockOn (targets__[k]));
+			for (int i = 0; i < targets.Length; i++) {
+				Vector3 diff = targets [i].transform.position - transform.position;
+				if (!(Vector3.Angle (diff, transform.forward) >= lockAngle)) {
+					StartCoroutine (LockOn (targets [i]));
 				}
 			}
 			break;
@@ -92,11 +85,8 @@ public partial class TargetLocker : MonoBehaviour {
 		lockOnIcons.Clear ();
 		// Icons refill only after the reload wait, and locking stays off until then.
 		yield return new WaitForSeconds (reloadTime);
-		int j = 0;
-		tk2dSprite[] bulletIcons_ = bulletIcons;
-		int t_ = bulletIcons_.Length;
-		for (; j<t_; j++) {
-			bulletIcons_[j].SetSprite ("missile-full-icon");
+		for (int i = 0; i < bulletIcons.Length; i++) {
+			bulletIcons [i].SetSprite ("missile-full-icon");
 		}
 		canFire = true;
 	}
