@@ -24,12 +24,10 @@ public partial class TrackSpawn : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		int i = 0;
-		for (; i < obstacles.Count; i++) {
+		for (int i = 0; i < obstacles.Count; i++) {
 			obstacles [i].Translate (Vector3.forward * PlayerController.forwardSpeed * -Time.deltaTime);
 		}
-		i = 0;
-		for (; i < obstacles.Count; i++) {
+		for (int i = 0; i < obstacles.Count; i++) {
 			// After RemoveAt, the next obstacle moves into index i and is skipped until the next
 			// frame.
 			if (obstacles [i].position.z < -30) {
@@ -86,13 +84,13 @@ public partial class TrackSpawn : MonoBehaviour {
 			wallBlocks.Add (wall);
 			wall.parent = transform;
 			if (Random.value > 0.5f) {
-				wall.eulerAngles = wall.eulerAngles = new Vector3 (wall.eulerAngles.x, 180, wall.eulerAngles.z);
+				wall.eulerAngles = new Vector3 (wall.eulerAngles.x, 180, wall.eulerAngles.z);
 			}
 			wall = CacheManager.Instantiate (wallBlockPrefabs [Random.Range (0, wallBlockPrefabs.Length)], new Vector3 (4.2f, 0, z), Quaternion.identity).transform;
 			wallBlocks.Add (wall);
 			wall.parent = transform;
 			if (Random.value > 0.5f) {
-				wall.eulerAngles =wall.eulerAngles =new Vector3((wall.eulerAngles.x),180,(wall.eulerAngles.z));
+				wall.eulerAngles = new Vector3 (wall.eulerAngles.x, 180, wall.eulerAngles.z);
 			}
 			z += wallLength;
 		}
