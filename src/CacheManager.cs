@@ -35,7 +35,7 @@ public class CacheManager : MonoBehaviour
 		if (!main) NewManager();
 		GameObject gameObject = null;
 		int index = -1;
-		if (main.arrayContentIndex.ContainsKey(prefab.name)) index = int.Parse(main.arrayContentIndex[prefab.name].ToString());
+		if (main.arrayContentIndex.ContainsKey(prefab.name)) index = (int)main.arrayContentIndex[prefab.name];
 		if (index >= 0 && main.cachedObjectArray[index].Count > 0)
 		{
 			// Takes the oldest cached instance and places it before reactivating it, so OnEnable
@@ -63,7 +63,7 @@ public class CacheManager : MonoBehaviour
 		if (!main) NewManager();
 		if (@object.activeInHierarchy) @object.SetActive(false);
 		int index = -1;
-		if (main.arrayContentIndex.ContainsKey(@object.name)) index = int.Parse(main.arrayContentIndex[@object.name].ToString());
+		if (main.arrayContentIndex.ContainsKey(@object.name)) index = (int)main.arrayContentIndex[@object.name];
 		if (index > -1)
 		{
 			main.cachedObjectArray[index].Add(@object);
