@@ -100,7 +100,7 @@ public partial class TargetLocker : MonoBehaviour {
 			yield break;
 		}
 		// Only lock on one per frame, so the sound pitch and icon size rise one step at a time.
-		if (lockOnFrame == Time.frameCount) { // Only lock on one per frame!
+		if (lockOnFrame == Time.frameCount) {
 			yield break;
 		}
 		if (!lockingOn.Contains (t)) {
